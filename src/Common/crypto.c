@@ -620,11 +620,12 @@ static void sha_final(sha_ctx *ctx, u8 *out)
 // HMAC and PBKDF2
 //
 
-// The inner and outer states after the padded key, ready for the message.
-static void hmac_init(sha_ctx *inner, sha_ctx *outer, int hash, const u8 *key, u64 keylen)
+// The inner and outer states after the padded key, ready for the message; 0 for an unknown hash.
+static int hmac_init(sha_ctx *inner, sha_ctx *outer, int hash, const u8 *key, u64 keylen)
 {
     u8 k[128] = {0}, pad[128];
-    sha_init(inner, hash);
+    if (!sha_init(inner, hash))
+        return 0;
     sha_init(outer, hash);
     if (keylen > inner->block_size)
     {
@@ -640,6 +641,7 @@ static void hmac_init(sha_ctx *inner, sha_ctx *outer, int hash, const u8 *key, u
     for (u32 i = 0; i < outer->block_size; i++)
         pad[i] = k[i] ^ 0x5c;
     sha_update(outer, pad, outer->block_size);
+    return 1;
 }
 
 static void hmac_final(const sha_ctx *outer, sha_ctx *inner, u8 *out)
@@ -655,12 +657,11 @@ EXPORT("pma_pbkdf2") int pma_pbkdf2(int hash,
                                     const u8 *salt, int saltLength,
                                     int iterations, u8 *output, int byteCount)
 {
-    sha_ctx probe, inner, outer, ctx;
-    if (!sha_init(&probe, hash) || iterations < 1)
+    sha_ctx inner, outer, ctx;
+    if (iterations < 1 || !hmac_init(&inner, &outer, hash, password, (u32)passwordLength))
         return 1;
-    hmac_init(&inner, &outer, hash, password, (u32)passwordLength);
 
-    u32 digest = probe.digest_size;
+    u32 digest = inner.digest_size;
     u8 u[64], t[64], index[4];
     for (u32 block = 1, done = 0; done < (u32)byteCount; block++)
     {
