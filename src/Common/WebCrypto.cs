@@ -30,9 +30,9 @@ static internal partial class WebCrypto
         algorithm.SetProperty("iterations", iterations);
         // deriveBits takes its length in bits, so byteCount is scaled by 8; for 32 bytes this asks
         // for 256 bits. byteCount above int.MaxValue / 8 overflows the product.
-        using var protoBits = await DeriveBits(algorithm, key, byteCount * 8).
+        using var derivedBits = await DeriveBits(algorithm, key, byteCount * 8).
             ConfigureAwait(false);
-        return ToBytes(protoBits);
+        return ToBytes(derivedBits);
     }
 
     /// <summary>
